@@ -1,0 +1,56 @@
+using System;
+using System.Threading;
+using LCT.Utils.Models;
+using Nova.LCT.GigabitSystem.Log;
+using Nova.LCT.GigabitSystem.PollingScannerRegister;
+using LCT.DataManager.TGDataManager;
+using Nova.LCT.GigabitSystem.Common;
+using Nova.LCT.Message.Client;
+
+namespace LCT.DataManager.CommonDataManager
+{
+    public static class HardwarePoll
+    {
+        public static bool CheckScannerIsFree(ILCTServerBaseProxy serverProxy, ScanBoardPositionNew scanBoardPosition, int timeout, int Internal, int excutCount)
+        {
+            AutoResetEvent pollAutoResetEvent = new AutoResetEvent(false);
+            PollingScannerRegisterAccessor PollingAccess = new PollingScannerRegisterAccessor(serverProxy);
+            CheckResult pollResult = CheckResult.OK;
+            string exMessage = string.Empty;
+           
+            PollingAccess.ExcuteCheck(serverProxy, new PollingScannerRegisterAccessor.PackInfo()
+            {
+                Com = scanBoardPosition.SelectedPortName,
+                Sender = (byte)scanBoardPosition.SenderIndex,
+                Port = (byte)scanBoardPosition.PortIndex,
+                Scanner = (ushort)scanBoardPosition.ScanBdIndex
+            }, Internal, excutCount).Then(result =>
+            {
+                pollResult = result;
+                pollAutoResetEvent.Set();
+            }).Catch((Exception ex) =>
+            {
+                exMessage = ex.Message;
+                pollAutoResetEvent.Set();
+                SystemLogCtrl.Error("HardwarePoll >> CheckScannerIsFree >> " + ex.Message);
+            });
+
+            if (!(pollAutoResetEvent.WaitOne(timeout, false) && pollResult == CheckResult.OK && string.IsNullOrEmpty(exMessage)))
+            {
+                SystemLogCtrl.Error(string.Format("HardwarePoll >> CheckScannerIsFree >> 轮训详情：{0}-{1}-{2}-{3}-{4}-{5}-{6}", scanBoardPosition.SelectedPortName, scanBoardPosition.SenderIndex, scanBoardPosition.PortIndex, scanBoardPosition.ScanBdIndex, timeout, Internal, excutCount));
+                if (pollResult == CheckResult.OK)
+                {
+                    SystemLogCtrl.Error("HardwarePoll >> CheckScannerIsFree >> 轮训超时！ ");
+                    
+                }
+                else
+                {
+                    SystemLogCtrl.Error("HardwarePoll >> CheckScannerIsFree >> 轮训失败：" + pollResult);
+                }
+                return false;
+            }
+            return true;
+
+        }
+    }
+}
