@@ -85,7 +85,11 @@ namespace LCT.DataManager.CommonDataManager
                     locker.Set();
                 }
             );
-            locker.WaitOne(20000,false);
+            // A handle that timed out may still be set later, so only a signalled one is released.
+            if (locker.WaitOne(20000,false))
+            {
+                locker.Dispose();
+            }
 
             return linkInfo;
         }
@@ -108,12 +112,14 @@ namespace LCT.DataManager.CommonDataManager
                     foreach (var item in relist)
                     {
                         portIndex = item.LinkList.IndexOf(true);
-                        // Set runs once per status, so portIndex ends up holding the last status
-                        // in relist. The waiter may wake after the first one.
-                        locker.Set();
                     }
+                    // Set once all statuses are read, so portIndex holds the last status in relist.
+                    locker.Set();
                 });
-            locker.WaitOne(1000);
+            if (locker.WaitOne(1000))
+            {
+                locker.Dispose();
+            }
             
             return portIndex;
         }

@@ -35,7 +35,13 @@ namespace LCT.DataManager.CommonDataManager
                 SystemLogCtrl.Error("HardwarePoll >> CheckScannerIsFree >> " + ex.Message);
             });
 
-            if (!(pollAutoResetEvent.WaitOne(timeout, false) && pollResult == CheckResult.OK && string.IsNullOrEmpty(exMessage)))
+            bool signalled = pollAutoResetEvent.WaitOne(timeout, false);
+            // After a timeout the check may still call Set, so only a signalled handle is released.
+            if (signalled)
+            {
+                pollAutoResetEvent.Dispose();
+            }
+            if (!(signalled && pollResult == CheckResult.OK && string.IsNullOrEmpty(exMessage)))
             {
                 SystemLogCtrl.Error(string.Format("HardwarePoll >> CheckScannerIsFree >> 轮训详情：{0}-{1}-{2}-{3}-{4}-{5}-{6}", scanBoardPosition.SelectedPortName, scanBoardPosition.SenderIndex, scanBoardPosition.PortIndex, scanBoardPosition.ScanBdIndex, timeout, Internal, excutCount));
                 if (pollResult == CheckResult.OK)
