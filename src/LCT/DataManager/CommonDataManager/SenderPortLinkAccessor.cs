@@ -23,7 +23,7 @@ namespace LCT.DataManager.CommonDataManager
         /// Byte offsets in the 512-byte block. Each byte gives four port flags in its low nibble,
         /// so the four offsets cover ports 0 to 15.
         /// </summary>
-        private readonly int FristGroupLinkIndex = 31;
+        private readonly int FirstGroupLinkIndex = 31;
         private readonly int SecondGroupLinkIndex = 159;
         private readonly int ThirdGroupLinkIndex = 294;
         private readonly int FourthGroupLinkIndex = 295;
@@ -58,10 +58,10 @@ namespace LCT.DataManager.CommonDataManager
                             sendindex++;
                             continue;
                         }
-                        List<SenderLinkStatus> ldelist = MakeSenderPortLinkList(oneitem.Value, sendindex, oneitem.Key);
-                        if (ldelist != null && ldelist.Count > 0)
+                        List<SenderLinkStatus> senderLinkList = MakeSenderPortLinkList(oneitem.Value, sendindex, oneitem.Key);
+                        if (senderLinkList != null && senderLinkList.Count > 0)
                         {
-                            relist.AddRange(ldelist);
+                            relist.AddRange(senderLinkList);
                         }
                         sendindex++;
                     }
@@ -91,10 +91,10 @@ namespace LCT.DataManager.CommonDataManager
                     int sendindex = 0;
                     foreach (EquipmentInfo item in oneitem.Value.EquipmentInfoList)
                     {
-                        List<SenderLinkStatus> ldelist = MakeSenderPortLinkList(oneitem.Value, sendindex, oneitem.Key);
-                        if (ldelist != null && ldelist.Count > 0)
+                        List<SenderLinkStatus> senderLinkList = MakeSenderPortLinkList(oneitem.Value, sendindex, oneitem.Key);
+                        if (senderLinkList != null && senderLinkList.Count > 0)
                         {
-                            relist.AddRange(ldelist);
+                            relist.AddRange(senderLinkList);
                         }
                         sendindex++;
                     }
@@ -138,7 +138,7 @@ namespace LCT.DataManager.CommonDataManager
             {
                 return 2;
             }
-            return CustomTransform.GetPortNumber((int)einfo.ModuleID);
+            return CustomTransform.GetPortNumber(einfo.ModuleID);
         }
 
         private bool ReadSenderPortStatus(List<SenderLinkStatus> readSendList)
@@ -165,18 +165,18 @@ namespace LCT.DataManager.CommonDataManager
                 {
                     return false;
                 }
-                List<bool> linkstatus = PraceSenderLinkState(linkstatusbyte);
+                List<bool> linkstatus = ParseSenderLinkState(linkstatusbyte);
                 if (item.LinkList.Count > 16)
                 {
-                    byte[] priorSendLinkState = MarsDataSend.ReceiveCommandBySender(_serverProxy, spos,
+                    byte[] highPortLinkState = MarsDataSend.ReceiveCommandBySender(_serverProxy, spos,
                         SenderLinkAddress16, "", (item.LinkList.Count - 16) / 4 + 1);
-                    if (priorSendLinkState == null)
+                    if (highPortLinkState == null)
                     {
                         return false;
                     }
-                    for (int i = 0; i < priorSendLinkState.Length; i++)
+                    for (int i = 0; i < highPortLinkState.Length; i++)
                     {
-                        linkstatus.AddRange(PraseOneGroupLinkState(priorSendLinkState[i]));
+                        linkstatus.AddRange(ParseOneGroupLinkState(highPortLinkState[i]));
                     }
                 }
                 // Extra parsed flags beyond LinkList.Count are ignored.
@@ -190,24 +190,20 @@ namespace LCT.DataManager.CommonDataManager
             }
             return true;
         }
-        private List<bool> PraceSenderLinkState(byte[] redata)
+        private List<bool> ParseSenderLinkState(byte[] redata)
         {
             List<bool> link = new List<bool>();
             // An answer of any other length gives an empty list, which leaves every flag false.
             if (redata != null && redata.Length == LinkStateLength)
             {
-                byte oneLink = redata[FristGroupLinkIndex];
-                byte twoLink = redata[SecondGroupLinkIndex];
-                byte threeLink = redata[ThirdGroupLinkIndex];
-                byte fourLink = redata[FourthGroupLinkIndex];
-                link.AddRange(PraseOneGroupLinkState(oneLink));
-                link.AddRange(PraseOneGroupLinkState(twoLink));
-                link.AddRange(PraseOneGroupLinkState(threeLink));
-                link.AddRange(PraseOneGroupLinkState(fourLink));
+                link.AddRange(ParseOneGroupLinkState(redata[FirstGroupLinkIndex]));
+                link.AddRange(ParseOneGroupLinkState(redata[SecondGroupLinkIndex]));
+                link.AddRange(ParseOneGroupLinkState(redata[ThirdGroupLinkIndex]));
+                link.AddRange(ParseOneGroupLinkState(redata[FourthGroupLinkIndex]));
             }
             return link;
         }
-        private List<bool> PraseOneGroupLinkState(byte onelink)
+        private List<bool> ParseOneGroupLinkState(byte onelink)
         {
             List<bool> onegroup = new List<bool>();
             // Only the low four bits are used. Bit i becomes port i of the group, so 0x05 gives
@@ -215,15 +211,7 @@ namespace LCT.DataManager.CommonDataManager
             int linkv = onelink & 0x0F;
             for (int i = 0; i < 4; i++)
             {
-                bool bl = ((linkv >> i) & 0x01) == 1;
-                if (bl)
-                {
-                    onegroup.Add(true);
-                }
-                else
-                {
-                    onegroup.Add(false);
-                }
+                onegroup.Add(((linkv >> i) & 0x01) == 1);
             }
             return onegroup;
         }
