@@ -169,7 +169,7 @@ namespace LCT.DataManager.CommonDataManager
             {
                 return result;
             }
-            List<ScreenSenderAddrInfo> oneSednerAggList;
+            List<ScreenSenderAddrInfo> oneSenderAddrList;
             foreach (string comPort in physicalDisplayInfo.LedInfoDic.Keys)
             {
                 if (physicalDisplayInfo.LedInfoDic[comPort] != null && physicalDisplayInfo.LedInfoDic[comPort].Count > 0)
@@ -178,18 +178,18 @@ namespace LCT.DataManager.CommonDataManager
                     {
                         if (physicalDisplayInfo.LedInfoDic[comPort][j] != null)
                         {
-                            physicalDisplayInfo.LedInfoDic[comPort][j].GetScreenSenderAddrInfo(out oneSednerAggList);
-                            if (oneSednerAggList != null && oneSednerAggList.Count != 0)
+                            physicalDisplayInfo.LedInfoDic[comPort][j].GetScreenSenderAddrInfo(out oneSenderAddrList);
+                            if (oneSenderAddrList != null && oneSenderAddrList.Count != 0)
                             {
                                
                                
                                 if (result.ContainsKey(comPort))
                                 {
-                                    result[comPort].AddRange(oneSednerAggList);
+                                    result[comPort].AddRange(oneSenderAddrList);
                                 }
                                 else
                                 {
-                                    result.Add(comPort, oneSednerAggList);
+                                    result.Add(comPort, oneSenderAddrList);
                                 }
 
                             }
@@ -213,7 +213,7 @@ namespace LCT.DataManager.CommonDataManager
             {
                 return result;
             }
-            List<ScreenSenderAddrInfo> oneSednerAggList;
+            List<ScreenSenderAddrInfo> oneSenderAddrList;
             foreach (string comPort in physicalDisplayInfo.LedInfoDic.Keys)
             {
                 if (physicalDisplayInfo.LedInfoDic[comPort] != null && physicalDisplayInfo.LedInfoDic[comPort].Count > 0)
@@ -222,12 +222,12 @@ namespace LCT.DataManager.CommonDataManager
                     {
                         if (physicalDisplayInfo.LedInfoDic[comPort][j] != null)
                         {
-                            physicalDisplayInfo.LedInfoDic[comPort][j].GetScreenSenderAddrInfo(out oneSednerAggList);
-                            if (oneSednerAggList != null && oneSednerAggList.Count != 0)
+                            physicalDisplayInfo.LedInfoDic[comPort][j].GetScreenSenderAddrInfo(out oneSenderAddrList);
+                            if (oneSenderAddrList != null && oneSenderAddrList.Count != 0)
                             {
                                ScreenSenderInfo senderInfo = new ScreenSenderInfo();
                                 senderInfo.Commport = comPort;
-                                senderInfo.ScreenSenderAddrInfoList = oneSednerAggList;
+                                senderInfo.ScreenSenderAddrInfoList = oneSenderAddrList;
                                 result.Add(senderInfo);
 
                             }
