@@ -11,20 +11,20 @@ namespace LCT.DataManager.CommonDataManager
 {
     public static class HardwarePoll
     {
-        public static bool CheckScannerIsFree(ILCTServerBaseProxy serverProxy, ScanBoardPositionNew scanBoardPosition, int timeout, int Internal, int excutCount)
+        public static bool CheckScannerIsFree(ILCTServerBaseProxy serverProxy, ScanBoardPositionNew scanBoardPosition, int timeout, int interval, int executeCount)
         {
             AutoResetEvent pollAutoResetEvent = new AutoResetEvent(false);
-            PollingScannerRegisterAccessor PollingAccess = new PollingScannerRegisterAccessor(serverProxy);
+            PollingScannerRegisterAccessor pollingAccess = new PollingScannerRegisterAccessor(serverProxy);
             CheckResult pollResult = CheckResult.OK;
             string exMessage = string.Empty;
            
-            PollingAccess.ExcuteCheck(serverProxy, new PollingScannerRegisterAccessor.PackInfo()
+            pollingAccess.ExcuteCheck(serverProxy, new PollingScannerRegisterAccessor.PackInfo()
             {
                 Com = scanBoardPosition.SelectedPortName,
                 Sender = (byte)scanBoardPosition.SenderIndex,
                 Port = (byte)scanBoardPosition.PortIndex,
                 Scanner = (ushort)scanBoardPosition.ScanBdIndex
-            }, Internal, excutCount).Then(result =>
+            }, interval, executeCount).Then(result =>
             {
                 pollResult = result;
                 pollAutoResetEvent.Set();
@@ -43,7 +43,7 @@ namespace LCT.DataManager.CommonDataManager
             }
             if (!(signalled && pollResult == CheckResult.OK && string.IsNullOrEmpty(exMessage)))
             {
-                SystemLogCtrl.Error(string.Format("HardwarePoll >> CheckScannerIsFree >> 轮训详情：{0}-{1}-{2}-{3}-{4}-{5}-{6}", scanBoardPosition.SelectedPortName, scanBoardPosition.SenderIndex, scanBoardPosition.PortIndex, scanBoardPosition.ScanBdIndex, timeout, Internal, excutCount));
+                SystemLogCtrl.Error(string.Format("HardwarePoll >> CheckScannerIsFree >> 轮训详情：{0}-{1}-{2}-{3}-{4}-{5}-{6}", scanBoardPosition.SelectedPortName, scanBoardPosition.SenderIndex, scanBoardPosition.PortIndex, scanBoardPosition.ScanBdIndex, timeout, interval, executeCount));
                 if (pollResult == CheckResult.OK)
                 {
                     SystemLogCtrl.Error("HardwarePoll >> CheckScannerIsFree >> 轮训超时！ ");
