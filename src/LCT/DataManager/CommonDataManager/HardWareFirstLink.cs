@@ -5,6 +5,7 @@ using LCT.DataManager.CommonDataManager.Mode;
 using LCT.Utils.Models;
 using Nova.LCT.GigabitSystem.Common;
 using Nova.LCT.GigabitSystem.HWConfigAccessor;
+using Nova.LCT.GigabitSystem.PollingScannerRegister;
 using Nova.LCT.Message.Client;
 
 namespace LCT.DataManager.CommonDataManager
@@ -69,19 +70,19 @@ namespace LCT.DataManager.CommonDataManager
         /// Blocks the calling thread for up to 20 seconds while waiting for the promise. On timeout
         /// or rejection it returns null, because Then only sets linkInfo when the promise resolves.
         /// </summary>
-        public static Nova.LCT.GigabitSystem.PollingScannerRegister.PollingScannerRegisterAccessor.PackInfo GetAliveScan(ILCTServerBaseProxy serverProxy, string selectedPortName, ILEDDisplayInfo ledDisplay)
+        public static PollingScannerRegisterAccessor.PackInfo GetAliveScan(ILCTServerBaseProxy serverProxy, string selectedPortName, ILEDDisplayInfo ledDisplay)
         {
             AutoResetEvent locker = new AutoResetEvent(false);
-            Nova.LCT.GigabitSystem.PollingScannerRegister.PollingScannerRegisterAccessor accessor = new Nova.LCT.GigabitSystem.PollingScannerRegister.PollingScannerRegisterAccessor(serverProxy);
+            PollingScannerRegisterAccessor accessor = new PollingScannerRegisterAccessor(serverProxy);
            
-            Nova.LCT.GigabitSystem.PollingScannerRegister.PollingScannerRegisterAccessor.PackInfo linkInfo = null;
+            PollingScannerRegisterAccessor.PackInfo linkInfo = null;
             if (string.IsNullOrEmpty(selectedPortName) || ledDisplay==null)
             {
                 return null;
             }
-            accessor.GetFirstAliveScan(selectedPortName, ledDisplay).Then(ren =>
+            accessor.GetFirstAliveScan(selectedPortName, ledDisplay).Then(aliveScan =>
                 {
-                    linkInfo = ren;
+                    linkInfo = aliveScan;
                     locker.Set();
                 }
             );
