@@ -28,7 +28,6 @@ namespace LCT.DataManager.CommonDataManager.Mode
             {
                 copyobj.LinkList.Add(LinkList[i]);
             }
-            copyobj.Com = this.Com;
             return true;
         }
     }
